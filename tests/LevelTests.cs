@@ -50,18 +50,19 @@ public class LevelTests : FreshScene
         PlayerPrefs.SetInt("currentLevel", 1);
         Scenes.Game();
         Run(0.1f);
-        GameController.enemyDeathCounter++;
-        GameController.playerHealthBarWidth = 120;
-        GameController.updateEnemiesCount();
-        GameController.updatePlayerHealthBar();
+        void DeathAndHit(float width)
+        {
+            GameController.enemyDeathCounter++;
+            GameController.playerHealthBarWidth = width;
+            GameController.updateEnemiesCount();
+            GameController.updatePlayerHealthBar();
+        }
+        DeathAndHit(120);
         Assert.Equal("1 / 6", EnemiesLabel().text);
         Assert.Equal(120, HealthBar().width);
 
         GUI_Controller.resume = false;
-        GameController.enemyDeathCounter++;
-        GameController.playerHealthBarWidth = 80;
-        GameController.updateEnemiesCount();
-        GameController.updatePlayerHealthBar();
+        DeathAndHit(80);
         Assert.Equal("1 / 6", EnemiesLabel().text);
         Assert.Equal(120, HealthBar().width);
     }
