@@ -11,7 +11,7 @@ public class ResultsTests : FreshScene
         foreach (var (key, value) in prefs)
             PlayerPrefs.SetInt(key, value);
         var screen = Scenes.GameOver();
-        Run(0.03f);
+        Engine.RunFrame(1 / 30f);
         return screen;
     }
 
@@ -36,7 +36,7 @@ public class ResultsTests : FreshScene
     [InlineData(1, 2, 3, 3)] // a win below the highest unlocked level
     [InlineData(0, 3, 3, 3)] // a loss
     [InlineData(1, 5, 5, 6)] // a win on level 5
-    public void NoNextButton_OrNoUnlock(int missionComplete, int level, int unlocked, int unlockedAfter)
+    public void LowerWinLossAndLevelFive(int missionComplete, int level, int unlocked, int unlockedAfter)
     {
         GameController.isFromGamePlay = false;
         var screen = Results(("missionComplete", missionComplete), ("isFromStage01", 1), ("unloackedLevelsStage01", unlocked), ("currentLevel", level));
