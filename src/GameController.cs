@@ -27,17 +27,18 @@ public class GameController : MonoBehaviour {
     public GameObject[] enemyPackToInstantiate01; // array of enemies to generate in case 01
     public GameObject[] enemyPackToInstantiate02; // array of enemies to generate in case 02
     GameObject[] spawnThisEnemyPack;              // spawned enemies array
+    bool missionEnding;                           // a result coroutine has started
     
 
     void Awake()
     {
-        // enable the PlayerPrefs
-        PlayerPrefs.SetInt("music", 1);
-        PlayerPrefs.SetInt("soundfx", 1);
+        // enable the PlayerPrefs that are not set yet, keeping the player's settings
+        if (!PlayerPrefs.HasKey("music")) PlayerPrefs.SetInt("music", 1);
+        if (!PlayerPrefs.HasKey("soundfx")) PlayerPrefs.SetInt("soundfx", 1);
 
-        PlayerPrefs.SetInt("MapOn", 1);
-        PlayerPrefs.SetInt("enableSound", 1);
-        PlayerPrefs.SetFloat("SoundVolume", 1);
+        if (!PlayerPrefs.HasKey("MapOn")) PlayerPrefs.SetInt("MapOn", 1);
+        if (!PlayerPrefs.HasKey("enableSound")) PlayerPrefs.SetInt("enableSound", 1);
+        if (!PlayerPrefs.HasKey("SoundVolume")) PlayerPrefs.SetFloat("SoundVolume", 1);
 
         // enable and disable the radar map
         if(PlayerPrefs.GetInt("MapOn") == 0)
@@ -116,16 +117,18 @@ public class GameController : MonoBehaviour {
             GC.Collect();
 
         // start the wait coroutine if the player has been defeated
-        if (playerHealthBarWidth <= 2)
+        if (playerHealthBarWidth <= 2 && !missionEnding)
         {
-            // This check runs every frame while it holds, and the result flags are set 2 seconds
-            // after the first such frame.
+            missionEnding = true;
+            // Only the first result that holds starts its coroutine, and the result flags are set
+            // 2 seconds after that frame.
             StartCoroutine(waitforfailed());
         }
         
         // start the wait coroutine when the player killed all the enemies
-        if (enemyDeathCounter >= enemiesShouldDie)
+        if (enemyDeathCounter >= enemiesShouldDie && !missionEnding)
         {
+            missionEnding = true;
             StartCoroutine(waitforsuccess());
         }
 

@@ -18,7 +18,8 @@ public class GameOverController : MonoBehaviour {
     static System.Action<bool> hi;
     void Awake()
     {
-        GameObject.Find("SoundController").AddComponent<AudioListener>();
+        if (GameObject.Find("SoundController").GetComponent<AudioListener>() == null)
+            GameObject.Find("SoundController").AddComponent<AudioListener>();
     } 
     void Start()
 	{
@@ -99,6 +100,8 @@ public class GameOverController : MonoBehaviour {
 	{
             GameObject.Find("SoundController").GetComponent<SoundController>().playButtonsSound();
 
+        // A win has already advanced currentLevel, so step back to replay the won level.
+        PlayerPrefs.SetInt("currentLevel",(PlayerPrefs.GetInt("missionComplete")==1)? PlayerPrefs.GetInt("currentLevel")-1 : PlayerPrefs.GetInt("currentLevel"));
         Application.LoadLevel("Loading");
 	}
 	

@@ -10,16 +10,18 @@ public class LevelTests : FreshScene
     static UISprite HealthBar() => GameObject.Find("PlayerHealthBar").GetComponent<UISprite>();
 
     [Theory]
-    [InlineData(3, "0 / 10", "Soldier", 4, 2)]
-    [InlineData(12, "0 / 28", "Tank", 5, 1)]
-    public void StartOfALevel(int level, string label, string pack, int spawned, int marker)
+    [InlineData(3, "0 / 10", "Soldier", 4, 2, null)]
+    [InlineData(12, "0 / 28", "Tank", 5, 1, 0)]
+    public void StartOfALevel(int level, string label, string pack, int spawned, int marker, int? map)
     {
         PlayerPrefs.SetInt("currentLevel", level);
+        if (map.HasValue) PlayerPrefs.SetInt("MapOn", map.Value);
         var game = Scenes.Game();
         var position = game.playerPosition[marker].transform.position;
         Run(4);
         Assert.Equal(label, EnemiesLabel().text);
-        Assert.NotNull(GameObject.Find("RadarCameraMasked"));
+        Assert.Equal(map != 0, GameObject.Find("RadarCameraMasked") != null);
+        Assert.Equal(map ?? 1, PlayerPrefs.GetInt("MapOn"));
         Assert.Equal(spawned, Clones().Count(name => name.StartsWith(pack)));
         Assert.Equal(spawned, Clones().Length);
         Assert.Equal(position, game.player.transform.position);
