@@ -15,7 +15,6 @@ public class GameOverController : MonoBehaviour {
 	public UILabel acheivmentScoreLabel;
 	public UILabel acheivmentLevelLabel;
 
-    static System.Action<bool> hi;
     void Awake()
     {
         if (GameObject.Find("SoundController").GetComponent<AudioListener>() == null)
