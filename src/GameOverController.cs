@@ -52,7 +52,7 @@ public class GameOverController : MonoBehaviour {
 
         // This is decided before currentLevel is advanced, so the button appears only after a win
         // on levels 1 to 4.
-        nextButton.SetActive((PlayerPrefs.GetInt("missionComplete")==1) && PlayerPrefs.GetInt("currentLevel") < 5  ? true : false); 
+        nextButton.SetActive((PlayerPrefs.GetInt("missionComplete")==1) && PlayerPrefs.GetInt("currentLevel") < 5); 
         // A win advances to the next level for the Loading scene. A failure keeps the same level,
         // so it is retried.
         PlayerPrefs.SetInt("currentLevel",(PlayerPrefs.GetInt("missionComplete")==1)? PlayerPrefs.GetInt("currentLevel")+1 : PlayerPrefs.GetInt("currentLevel"));
